@@ -10,16 +10,12 @@ using Xunit;
 namespace BelviLix.Tests
 {
     /// <summary>
-    /// Gives each test a new drawing and the user's answers on standard input
+    /// Gives a test the user's answers on standard input, and new entities in the one drawing that
+    /// the tests share with the design program's stand-in
     /// </summary>
     public abstract class TestDrawing : IDisposable
     {
         private readonly TextReader consoleIn = Console.In;
-
-        protected TestDrawing()
-        {
-            Application.DocumentManager.MdiActiveDocument = new Document();
-        }
 
         protected static void Answer(string answers_)
         {
