@@ -94,27 +94,35 @@ namespace Autodesk.AutoCAD.EditorInput
         public bool UseBasePoint { get; set; }
     }
 
-    public class PromptSelectionResult
+    public class PromptResult
     {
-        public PromptSelectionResult(PromptStatus status, SelectionSet value)
+        protected PromptResult(PromptStatus status)
         {
             Status = status;
-            Value = value;
         }
 
         public PromptStatus Status { get; private set; }
+    }
+
+    public class PromptSelectionResult : PromptResult
+    {
+        public PromptSelectionResult(PromptStatus status, SelectionSet value)
+            : base(status)
+        {
+            Value = value;
+        }
+
         public SelectionSet Value { get; private set; }
     }
 
-    public class PromptPointResult
+    public class PromptPointResult : PromptResult
     {
         public PromptPointResult(PromptStatus status, Point3d value)
+            : base(status)
         {
-            Status = status;
             Value = value;
         }
 
-        public PromptStatus Status { get; private set; }
         public Point3d Value { get; private set; }
     }
 
