@@ -8,9 +8,10 @@ using BelviLix.Plugins.AutoCAD.ELMEVIK;
 namespace BelviLix.Example
 {
     /// <summary>
-    /// Does for the plug-in what AutoCAD does, and no more: creates it, initializes it, and runs
-    /// each command whose name is read from standard input, until the input ends. Like AutoCAD, it
-    /// reports an exception and goes on with the next command.
+    /// Does for the plug-in what AutoCAD does, and no more: creates it and initializes it, then
+    /// creates it again for the one document of the stand-in and runs there each command whose
+    /// name is read from standard input, until the input ends. Like AutoCAD, it reports an
+    /// exception and goes on with the next command.
     /// </summary>
     public static class Program
     {
@@ -18,6 +19,7 @@ namespace BelviLix.Example
         {
             ELMEVIKShuntApplication application = new ELMEVIKShuntApplication();
             Run("Initialize", delegate { application.Initialize(); });
+            ELMEVIKShuntApplication documentApplication = new ELMEVIKShuntApplication();
 
             Dictionary<string, MethodInfo> commands = new Dictionary<string, MethodInfo>(StringComparer.OrdinalIgnoreCase);
             foreach (MethodInfo method in typeof(ELMEVIKShuntApplication).GetMethods())
@@ -31,7 +33,7 @@ namespace BelviLix.Example
             while ((name = Console.In.ReadLine()) != null)
             {
                 MethodInfo method;
-                if (commands.TryGetValue(name.Trim(), out method)) Run(method.Name, delegate { method.Invoke(application, null); });
+                if (commands.TryGetValue(name.Trim(), out method)) Run(method.Name, delegate { method.Invoke(documentApplication, null); });
                 else if (name.Trim().Length > 0) Console.Out.WriteLine("Unknown command: " + name.Trim());
                 Console.Out.Write("Command: ");
             }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using BelviLix.Plugins.Models.Shunt;
+using BelviLix.Plugins.Products.AutoCAD.Shunt;
 using BelviLix.Plugins.QPD.MagiComponents;
 using Xunit;
 
@@ -107,7 +108,18 @@ namespace BelviLix.Tests
             app.CommandInsertShunt();
 
             Assert.Empty(app.Calls);
-            Assert.Equal(new[] { string.Empty }, app.Messages);
+            Assert.Equal(new[] { "Object system definition is missing." }, app.Messages);
+        }
+
+        [Fact]
+        public void CommandOnAnInstanceNeverInitializedCreatesTheService()
+        {
+            app.ShuntService = null;
+            Answer(string.Empty);
+
+            app.CommandCopyShunt();
+
+            Assert.IsType<ShuntACADService>(app.ShuntService);
         }
     }
 }

@@ -20,6 +20,11 @@ namespace BelviLix.Tests
         public Shunt Reply;
         public List<Shunt> Replies;
 
+        /// <summary>
+        /// The double that the constructor sets; a test sets null to have a command create the service
+        /// </summary>
+        public ShuntService ShuntService { get { return shuntService; } set { shuntService = value; } }
+
         public TestApplication()
         {
             shuntService = new Service(this);

@@ -31,7 +31,7 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
         /// </summary>
         protected ShuntDIMSwConnectionModule shuntConnModule;
         /// <summary>
-        /// Shunt operations in BelviLix project, created by Initialize
+        /// Shunt operations in BelviLix project, created by the first command that the instance runs
         /// </summary>
         protected ShuntService shuntService;
         private readonly string pluginName;
@@ -55,11 +55,10 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
         }
 
         /// <summary>
-        /// Create the shunt service once the customer data is set
+        /// Log that the plug-in is loaded
         /// </summary>
         public virtual void Initialize()
         {
-            shuntService = new ShuntACADService(CustomerData.XRecordApplicationName);
             log.Info(pluginName + " loaded.");
         }
 
@@ -257,12 +256,14 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
 
         #region Helper functions
         /// <summary>
-        /// Run a command, logging it. A step that gives null has told the user already; an
-        /// exception is logged and its message shown.
+        /// Run a command, logging it, on the instance that AutoCAD creates for the document. A step
+        /// that gives null has told the user already; an exception is logged and its message shown,
+        /// an empty one being a part attribute that the object lacks.
         /// </summary>
         private void RunCommand(string commandName_, Action command_)
         {
             log.Info(commandName_ + " command started.");
+            if (shuntService == null) shuntService = new ShuntACADService(CustomerData.XRecordApplicationName);
             try
             {
                 command_();
@@ -271,7 +272,7 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
             catch (Exception err)
             {
                 log.Error(commandName_ + " command failed.", err);
-                ShowMessage(err.Message);
+                ShowMessage(err.Message == string.Empty ? "Object system definition is missing." : err.Message);
             }
         }
 
