@@ -61,10 +61,9 @@ namespace Autodesk.AutoCAD.EditorInput
             if (answer == null) return new PromptPointResult(PromptStatus.Cancel, new Point3d());
             string[] parts = answer.Split(',');
             double[] xyz = new double[3];
-            if (parts.Length != 3 || !double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out xyz[0]) ||
-                !double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out xyz[1]) ||
-                !double.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out xyz[2]))
-                return new PromptPointResult(PromptStatus.Error, new Point3d());
+            bool isPoint = parts.Length == 3;
+            for (int i = 0; isPoint && i < 3; i++) isPoint = double.TryParse(parts[i], NumberStyles.Float, CultureInfo.InvariantCulture, out xyz[i]);
+            if (!isPoint) return new PromptPointResult(PromptStatus.Error, new Point3d());
             return new PromptPointResult(PromptStatus.OK, new Point3d(xyz));
         }
 

@@ -70,9 +70,7 @@ namespace MagiComponents.v2016_8_1.ELMEVIK
         {
             if (!addedProducts.Contains(productId)) return string.Empty;
 
-            string[] xyz = position.Split(',');
-            Point3d location = new Point3d(double.Parse(xyz[0], CultureInfo.InvariantCulture),
-                double.Parse(xyz[1], CultureInfo.InvariantCulture), double.Parse(xyz[2], CultureInfo.InvariantCulture));
+            Point3d location = new Point3d(Array.ConvertAll(position.Split(','), xyz => double.Parse(xyz, CultureInfo.InvariantCulture)));
             string shunt = AddPart(location, primSystemId);
             packages[shunt] = new[] { AddPart(location, primSystemId), AddPart(location, secSystemId) };
 
