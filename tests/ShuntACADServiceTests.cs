@@ -25,11 +25,13 @@ namespace BelviLix.Tests
         [Fact]
         public void PrimaryCircuitTakesTheTemperaturesOfItsSystem()
         {
-            PrimaryCircuit prim = new ShuntACADService("app").ReadPrimaryCircuitDataFromSystem(heatSystems, 12);
+            var service = new ShuntACADService("app");
+            PrimaryCircuit prim = service.ReadPrimaryCircuitDataFromSystem(heatSystems, 12);
 
             Assert.Equal(12, prim.SystemID);
             Assert.Equal(45, prim.TempSupply);
             Assert.Equal(35, prim.TempReturn);
+            Assert.Null(service.ReadPrimaryCircuitDataFromSystem(heatSystems, 13));
         }
 
         [Fact]

@@ -26,6 +26,7 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
     /// </summary>
     public abstract class ShuntACADApplication
     {
+        private const string SystemMissingMessage = "Object system definition is missing.";
         /// <summary>
         /// Connection to the customer's shunt dimensioning program, set by the customer's constructor
         /// </summary>
@@ -142,7 +143,11 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                 List<BelviLixProjectSystem> heatSystems = ReadHeatingSystems();
                 int systemID = MagiComUtils.GetMagiComUtilsInstance().GetPartAttribute<int>(pipes.GetHandlesList()[0], "/part/system/id");
                 PrimaryCircuit primCircuit = shuntService.ReadPrimaryCircuitDataFromSystem(heatSystems, systemID);
-                if (primCircuit == null) return;
+                if (primCircuit == null)
+                {
+                    ShowMessage(SystemMissingMessage);
+                    return;
+                }
                 SecondaryCircuit secCircuit = shuntService.ReadSecCircuitPipeData(heatSystems, primCircuit);
                 if (secCircuit == null) return;
 
@@ -257,7 +262,7 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
         #region Helper functions
         /// <summary>
         /// Run a command, logging it, on the instance that AutoCAD creates for the document. A step
-        /// that gives null has told the user already; an exception is logged and its message shown,
+        /// that gives null has told the user already, or the command tells it; an exception is logged and its message shown,
         /// an empty one being a part attribute that the object lacks.
         /// </summary>
         private void RunCommand(string commandName_, Action command_)
@@ -272,7 +277,7 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
             catch (Exception err)
             {
                 log.Error(commandName_ + " command failed.", err);
-                ShowMessage(err.Message == string.Empty ? "Object system definition is missing." : err.Message);
+                ShowMessage(err.Message == string.Empty ? SystemMissingMessage : err.Message);
             }
         }
 

@@ -39,17 +39,15 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
             try
             {
                 // The temporary QPD database has to exist before AddDeviceToBelviLixProject reads
-                // shunt.QpdFileName. It is deleted only on success, so a failed add leaves the
-                // file behind.
+                // shunt.QpdFileName. It is deleted once the add has returned, whatever its result.
                 CreateTempDatabase(shunt);
                 string productName = shunt.ProductID;
                 int ret = magiComUtils.AddDeviceToBelviLixProject(shunt.QpdFileName, "hShuntStationType", shunt.UserCode, productName, shunt.ProductID);
+                DeleteTempDatabase(shunt);
 
                 // A nonzero return means the device was not added. The empty exception only sends
                 // control to the catch, which shows the user message.
                 if (ret != 0) throw new Exception();
-
-                DeleteTempDatabase(shunt);
 
                 // The local origin and axes are transformed by the current UCS so the new shunt is
                 // placed in the user's coordinate system.
@@ -75,14 +73,12 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                 if (!AcadHandlesList.IsRealAcadHandle(partID)) throw new Exception();
 
                 // These steps run in order on the new part. Dialog behaviors, pressure drop and
-                // XML data are attached before the user moves it, and the move can erase the whole
-                // package if the user cancels.
+                // XML data are attached before the user moves it, and the move erases the whole
+                // package and gives 'false' if the user cancels.
                 SetShuntDialogAttributeList(partID);
                 SetPressureDropForShunt(partID, shunt);
                 SetShuntXMLDataToXRec(partID, shunt);
-                MakeShuntObjectMovable(partID);
-
-                return true;
+                return MakeShuntObjectMovable(partID);
             }
             catch (Exception)
             {
@@ -103,8 +99,7 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
         public override PrimaryCircuit ReadPrimaryCircuitDataFromSystem(List<BelviLixProjectSystem> heatSystems, int systemID)
         {
             var primCircuit = new PrimaryCircuit();
-            // A system ID that is not found still gives "-1", so this branch is taken with an
-            // invalid index.
+            // A system ID that is not found gives an empty index, and no primary circuit.
             string systemIndex = FindSystemIndex(ref heatSystems, systemID);
             if (!string.IsNullOrEmpty(systemIndex))
             {
@@ -257,13 +252,14 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                                                    "or object has no defined system.";
                             MessageBox.Show(reportStr, caption, button, icon);
                             // Decrementing i makes the loop repeat the same prompt after a
-                            // rejected pick. A cancelled or failed pick is skipped instead, so
-                            // that entry keeps SystemID 0 and Pressure 0.
+                            // rejected pick. A failed pick is skipped instead, so that entry keeps
+                            // SystemID 0 and Pressure 0; a cancelled pick ends the selection.
                             --i;
                             break;
                         }
                     }
                 }
+                else if (retVal == SelectObjectsRetVal.Cancelled) return null;
                 else continue;
             }
             // When one of the picks was skipped, both SystemIDs can still match at 0, and the
@@ -416,21 +412,17 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                 CreateTempDatabase(updatedShunt);
                 string productName = updatedShunt.ProductID;
                 int ret = magiComUtils.AddDeviceToBelviLixProject(updatedShunt.QpdFileName, "hShuntStationType", updatedShunt.UserCode, productName, updatedShunt.ProductID);
+                DeleteTempDatabase(updatedShunt);
 
                 if (ret != 0) throw new Exception();
 
-                DeleteTempDatabase(updatedShunt);
-                // The old part's position, direction and normal are read before it is erased. The
-                // replacement is then created in the same place.
+                // The old part's position, direction and normal are read, and the replacement is
+                // created in the same place before the old part is erased.
                 if (!AcadHandlesList.IsRealAcadHandle(belviLixshunt.Handle)) throw new Exception();
 
                 Point3D ipoint = magiComUtils.GetPartAttribute<Point3D>(belviLixshunt.Handle, "/part/position/wcs");
                 Vector3D xaxisdir = magiComUtils.GetPartAttribute<Vector3D>(belviLixshunt.Handle, "/part/direction/wcs");
                 Vector3D normaldir = magiComUtils.GetPartAttribute<Vector3D>(belviLixshunt.Handle, "/part/normal/wcs");
-                // The old part is erased before CreateShunt is called. If the creation fails after
-                // this point, the old unit is already gone.
-                magiComUtils.ErasePart(belviLixshunt.Handle);
-
                 string partID = magiComUtils.CreateShunt("hShuntStationType", updatedShunt.UserCode, updatedShunt.ProductID, updatedShunt.ProductID, ShuntPartTypeDefine,
                     (belviLixshunt.PrimCircuit as PipeCircuitData).SystemID.ToString(),                                            // Primary supply system id (checked)
                     (belviLixshunt.SecCircuit as PipeCircuitData).SystemID.ToString(),                                             // Secondary supply system id (checked)
@@ -446,6 +438,8 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                     ipoint, xaxisdir, normaldir);
 
                 if (!AcadHandlesList.IsRealAcadHandle(partID)) throw new Exception();
+                // The old unit is erased only now, so a failed creation leaves it in the project.
+                magiComUtils.ErasePart(belviLixshunt.Handle);
 
                 updatedShunt.Handle = partID;
                 (updatedShunt.PrimCircuit as PipeCircuitData).SystemID = (belviLixshunt.PrimCircuit as PipeCircuitData).SystemID;
@@ -509,7 +503,8 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
         /// Make shunt unit movable around the building
         /// </summary>
         /// <param name="acadHandle">Shunt AutoCAD handle</param>
-        private void MakeShuntObjectMovable(string acadHandle)
+        /// <returns>'true' if the user placed the shunt unit, 'false' if the unit was erased</returns>
+        private bool MakeShuntObjectMovable(string acadHandle)
         {
             AcadHandlesList attachedParts = MagiComUtils.GetMagiComUtilsInstance().GetPackagePartList(acadHandle);
             // The shunt itself is added to its package parts so that the jig moves the whole group
@@ -518,10 +513,10 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
 
             Point3D partLocation = magiComUtils.GetPartAttribute<Point3D>(acadHandle, "/part/position/wcs");
             JigglerUtils.JigglingResult jiggleRet = JigglerUtils.Jigg(attachedParts, partLocation);
-            // Anything other than Commit erases the shunt and all attached parts, while
-            // InsertShunt still returns true.
+            // Anything other than Commit erases the shunt and all attached parts.
             if (jiggleRet != JigglerUtils.JigglingResult.Commit)
                 magiComUtils.ErasePart(attachedParts);
+            return jiggleRet == JigglerUtils.JigglingResult.Commit;
         }
 
         /// <summary>
@@ -540,13 +535,13 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
         /// </summary>
         /// <param name="heatSystems">Heat systems in BelviLix project</param>
         /// <param name="systemID">Heat system ID</param>
-        /// <returns>Index of heat system in heat systems collection</returns>
+        /// <returns>Index of heat system in heat systems collection, empty if there is no such system</returns>
         private string FindSystemIndex(ref List<BelviLixProjectSystem> heatSystems, int systemID)
         {
-            // List.FindIndex returns -1 when no system matches, so the result is "-1" rather than
-            // null or empty. The IsNullOrEmpty checks made by callers therefore never fail, and a
-            // missing system turns into the path index "system[-1]".
-            return heatSystems.FindIndex(m => m.ID == systemID.ToString()).ToString();
+            // List.FindIndex returns -1 when no system matches, which the callers' IsNullOrEmpty
+            // checks are to see as empty.
+            int index = heatSystems.FindIndex(m => m.ID == systemID.ToString());
+            return index < 0 ? string.Empty : index.ToString();
         }
 
         /// <summary>
