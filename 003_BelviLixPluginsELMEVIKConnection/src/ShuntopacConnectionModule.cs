@@ -133,6 +133,9 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
                if (shunt.CalcStatus == Models.Shunt.Shunt.CalcStatusValue.Success ||
                    shunt.CalcStatus == Models.Shunt.Shunt.CalcStatusValue.Warning)
                {
+                  // As in insert, the host's system IDs are copied from the shunt that was sent.
+                  shunt.PrimCircuit.SystemID = belviLixshunt.PrimCircuit.SystemID;
+                  shunt.SecCircuit.SystemID = belviLixshunt.SecCircuit.SystemID;
                   return shunt;
                }
                else
