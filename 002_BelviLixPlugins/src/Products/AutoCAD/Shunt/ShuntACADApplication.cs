@@ -27,6 +27,7 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
     public abstract class ShuntACADApplication
     {
         private const string SystemMissingMessage = "Object system definition is missing.";
+
         /// <summary>
         /// Connection to the customer's shunt dimensioning program, set by the customer's constructor
         /// </summary>
@@ -262,8 +263,8 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
         #region Helper functions
         /// <summary>
         /// Run a command, logging it, on the instance that AutoCAD creates for the document. A step
-        /// that gives null has told the user already, or the command tells it; an exception is logged and its message shown,
-        /// an empty one being a part attribute that the object lacks.
+        /// that gives null has told the user already, or the command tells it; an exception is
+        /// logged and its message shown, an empty one being a part attribute that the object lacks.
         /// </summary>
         private void RunCommand(string commandName_, Action command_)
         {
