@@ -41,8 +41,7 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                 // The temporary QPD database has to exist before AddDeviceToBelviLixProject reads
                 // shunt.QpdFileName. It is deleted once the add has returned, whatever its result.
                 CreateTempDatabase(shunt);
-                string productName = shunt.ProductID;
-                int ret = magiComUtils.AddDeviceToBelviLixProject(shunt.QpdFileName, "hShuntStationType", shunt.UserCode, productName, shunt.ProductID);
+                int ret = magiComUtils.AddDeviceToBelviLixProject(shunt.QpdFileName, "hShuntStationType", shunt.UserCode, shunt.ProductID, shunt.ProductID);
                 DeleteTempDatabase(shunt);
 
                 // A nonzero return means the device was not added. The empty exception only sends
@@ -56,13 +55,13 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                 Vector3D normaldir = ACADUtils.TransformByUCS(new Vector3D(0, 0, 1));
 
                 string partID = magiComUtils.CreateShunt("hShuntStationType", shunt.UserCode, shunt.ProductID, shunt.ProductID, ShuntPartTypeDefine,
-                    (shunt.PrimCircuit as PipeCircuitData).SystemID.ToString(),                                            // Primary supply system id (checked)
-                    (shunt.SecCircuit as PipeCircuitData).SystemID.ToString(),                                             // Secondary supply system id (checked)
-                    (shunt.PrimCircuit as PipeCircuitData).Flow_ls.ToString(),
+                    shunt.PrimCircuit.SystemID.ToString(),                                            // Primary supply system id (checked)
+                    shunt.SecCircuit.SystemID.ToString(),                                             // Secondary supply system id (checked)
+                    shunt.PrimCircuit.Flow_ls.ToString(),
                     shunt.PrimCircuit.DrivingPressure_Pa.ToString(),
                     shunt.BValve.KVMin.ToString(),
                     shunt.BValve.KVMax.ToString(),
-                    (shunt.CValve as Valve).KV.ToString(),
+                    shunt.CValve.KV.ToString(),
                     Models.Shunt.Shunt.DeltaTMode.UserGiven.ToString(),
                     shunt.DeltaT().ToString(),
                     5.0.ToString(),
@@ -299,10 +298,9 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                                 if (!string.IsNullOrEmpty(xmlSerializedString))
                                 {
                                     // Shunt data read from BelviLix device
-                                    var shunt = new Models.Shunt.Shunt();
-                                    shunt = XmlSerializeUtils.DeserializeObject<Models.Shunt.Shunt>(xmlSerializedString);
+                                    var shunt = XmlSerializeUtils.DeserializeObject<Models.Shunt.Shunt>(xmlSerializedString);
                                     shunt.Handle = partHandle;
-                                    (shunt.PrimCircuit as PipeCircuitData).SystemID = magiComUtils.GetPartAttribute<int>(partHandle, "/part/system/id");
+                                    shunt.PrimCircuit.SystemID = magiComUtils.GetPartAttribute<int>(partHandle, "/part/system/id");
                                     // The handle list is reassigned here, but the enclosing
                                     // foreach keeps iterating over the list it started with.
                                     // Because this branch returns, no later iteration happens
@@ -311,7 +309,7 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                                     // The secondary system ID is read from the second part in the
                                     // package list, so this depends on the order of that list. A
                                     // package with one part or fewer is rejected.
-                                    if (partHandles.Count > 1) (shunt.SecCircuit as PipeCircuitData).SystemID = magiComUtils.GetPartAttribute<int>(partHandles.GetHandlesList()[1], "/part/system/id");
+                                    if (partHandles.Count > 1) shunt.SecCircuit.SystemID = magiComUtils.GetPartAttribute<int>(partHandles.GetHandlesList()[1], "/part/system/id");
                                     else throw new Exception();
                                     return shunt;
                                 }
@@ -351,19 +349,19 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
             string systemIndex = string.Empty;
             // The primary and secondary circuits can be in different systems, so the system index
             // is looked up separately for each before its temperatures are read.
-            systemIndex = FindSystemIndex(ref heatSystems_, (shunt_.PrimCircuit as PipeCircuitData).SystemID);
+            systemIndex = FindSystemIndex(ref heatSystems_, shunt_.PrimCircuit.SystemID);
             shunt_.PrimCircuit.DrivingPressure_Pa = magiComUtils.GetPartAttribute<double>(shunt_.Handle, "/part/shunt/drivingpressure/pa");
-            (shunt_.PrimCircuit as PipeCircuitData).Flow_ls = magiComUtils.GetPartAttribute<double>(shunt_.Handle, "/part/shunt/primary/qv/ls");
+            shunt_.PrimCircuit.Flow_ls = magiComUtils.GetPartAttribute<double>(shunt_.Handle, "/part/shunt/primary/qv/ls");
             // A null requirement is stored as 0.
             shunt_.PrimCircuit.PressureReq_Pa = pressureReq_.GetValueOrDefault();
-            (shunt_.PrimCircuit as PipeCircuitData).TempSupply = magiComUtils.GetPartAttribute<double>(null, "/project/heating/system[" + systemIndex + "]/temp/supply");
-            (shunt_.PrimCircuit as PipeCircuitData).TempReturn = magiComUtils.GetPartAttribute<double>(null, "/project/heating/system[" + systemIndex + "]/temp/return");
+            shunt_.PrimCircuit.TempSupply = magiComUtils.GetPartAttribute<double>(null, "/project/heating/system[" + systemIndex + "]/temp/supply");
+            shunt_.PrimCircuit.TempReturn = magiComUtils.GetPartAttribute<double>(null, "/project/heating/system[" + systemIndex + "]/temp/return");
 
-            systemIndex = FindSystemIndex(ref heatSystems_, (shunt_.SecCircuit as PipeCircuitData).SystemID);
-            (shunt_.SecCircuit as PipeCircuitData).Flow_ls = magiComUtils.GetPartAttribute<double>(shunt_.Handle, "/part/shunt/secondary/qv/ls");
+            systemIndex = FindSystemIndex(ref heatSystems_, shunt_.SecCircuit.SystemID);
+            shunt_.SecCircuit.Flow_ls = magiComUtils.GetPartAttribute<double>(shunt_.Handle, "/part/shunt/secondary/qv/ls");
             shunt_.SecCircuit.PressureDrop_pa = magiComUtils.GetPartAttribute<double>(shunt_.Handle, "/part/shunt/secondary/dp/pa");
-            (shunt_.SecCircuit as PipeCircuitData).TempSupply = magiComUtils.GetPartAttribute<double>(null, "/project/heating/system[" + systemIndex + "]/temp/supply");
-            (shunt_.SecCircuit as PipeCircuitData).TempReturn = magiComUtils.GetPartAttribute<double>(null, "/project/heating/system[" + systemIndex + "]/temp/return");
+            shunt_.SecCircuit.TempSupply = magiComUtils.GetPartAttribute<double>(null, "/project/heating/system[" + systemIndex + "]/temp/supply");
+            shunt_.SecCircuit.TempReturn = magiComUtils.GetPartAttribute<double>(null, "/project/heating/system[" + systemIndex + "]/temp/return");
         }
 
         /// <summary>
@@ -379,9 +377,9 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                 magiComUtils.SetPartAttribute(belviLixShunt.Handle, "/part/usercode", updatedShunt.UserCode);
 
                 //Shunt defined properties
-                magiComUtils.SetPartAttribute(belviLixShunt.Handle, "/part/shunt/qv_sizing/ls", (updatedShunt.PrimCircuit as PipeCircuitData).Flow_ls);
+                magiComUtils.SetPartAttribute(belviLixShunt.Handle, "/part/shunt/qv_sizing/ls", updatedShunt.PrimCircuit.Flow_ls);
                 magiComUtils.SetPartAttribute(belviLixShunt.Handle, "/part/shunt/drivingpressure/min/pa", updatedShunt.PrimCircuit.DrivingPressure_Pa);
-                magiComUtils.SetPartAttribute(belviLixShunt.Handle, "/part/shunt/controlvalve/kv", (updatedShunt.CValve as Valve).KV);
+                magiComUtils.SetPartAttribute(belviLixShunt.Handle, "/part/shunt/controlvalve/kv", updatedShunt.CValve.KV);
                 magiComUtils.SetPartAttribute(belviLixShunt.Handle, "/part/shunt/balancingvalve/kv/dpmin", updatedShunt.BValve.KVMin);
                 magiComUtils.SetPartAttribute(belviLixShunt.Handle, "/part/shunt/balancingvalve/kv/dpmax", updatedShunt.BValve.KVMax);
                 magiComUtils.SetPartAttribute(belviLixShunt.Handle, "/part/shunt/deltaTmode/id", (Models.Shunt.Shunt.DeltaTMode.UserGiven).ToString());
@@ -410,8 +408,7 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
             try
             {
                 CreateTempDatabase(updatedShunt);
-                string productName = updatedShunt.ProductID;
-                int ret = magiComUtils.AddDeviceToBelviLixProject(updatedShunt.QpdFileName, "hShuntStationType", updatedShunt.UserCode, productName, updatedShunt.ProductID);
+                int ret = magiComUtils.AddDeviceToBelviLixProject(updatedShunt.QpdFileName, "hShuntStationType", updatedShunt.UserCode, updatedShunt.ProductID, updatedShunt.ProductID);
                 DeleteTempDatabase(updatedShunt);
 
                 if (ret != 0) throw new Exception();
@@ -424,13 +421,13 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                 Vector3D xaxisdir = magiComUtils.GetPartAttribute<Vector3D>(belviLixshunt.Handle, "/part/direction/wcs");
                 Vector3D normaldir = magiComUtils.GetPartAttribute<Vector3D>(belviLixshunt.Handle, "/part/normal/wcs");
                 string partID = magiComUtils.CreateShunt("hShuntStationType", updatedShunt.UserCode, updatedShunt.ProductID, updatedShunt.ProductID, ShuntPartTypeDefine,
-                    (belviLixshunt.PrimCircuit as PipeCircuitData).SystemID.ToString(),                                            // Primary supply system id (checked)
-                    (belviLixshunt.SecCircuit as PipeCircuitData).SystemID.ToString(),                                             // Secondary supply system id (checked)
-                    (updatedShunt.PrimCircuit as PipeCircuitData).Flow_ls.ToString(),
+                    belviLixshunt.PrimCircuit.SystemID.ToString(),                                            // Primary supply system id (checked)
+                    belviLixshunt.SecCircuit.SystemID.ToString(),                                             // Secondary supply system id (checked)
+                    updatedShunt.PrimCircuit.Flow_ls.ToString(),
                     updatedShunt.PrimCircuit.DrivingPressure_Pa.ToString(),
                     updatedShunt.BValve.KVMin.ToString(),
                     updatedShunt.BValve.KVMax.ToString(),
-                    (updatedShunt.CValve as Valve).KV.ToString(),
+                    updatedShunt.CValve.KV.ToString(),
                     Models.Shunt.Shunt.DeltaTMode.UserGiven.ToString(),
                     updatedShunt.DeltaT().ToString(),
                     5.0.ToString(),
@@ -442,8 +439,8 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                 magiComUtils.ErasePart(belviLixshunt.Handle);
 
                 updatedShunt.Handle = partID;
-                (updatedShunt.PrimCircuit as PipeCircuitData).SystemID = (belviLixshunt.PrimCircuit as PipeCircuitData).SystemID;
-                (updatedShunt.SecCircuit as PipeCircuitData).SystemID = (belviLixshunt.SecCircuit as PipeCircuitData).SystemID;
+                updatedShunt.PrimCircuit.SystemID = belviLixshunt.PrimCircuit.SystemID;
+                updatedShunt.SecCircuit.SystemID = belviLixshunt.SecCircuit.SystemID;
 
                 SetShuntDialogAttributeList(partID);
                 SetPressureDropForShunt(partID, updatedShunt);
