@@ -68,7 +68,6 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
             /*** Open Shuntopac WPF application, wait user interaction and retrieve the results back ***/
 
             ShuntopacView shuntDIMSView = new ShuntopacView(applicationName_, shuntDIMSInputList, ShuntopacView.OperationModes.Insert);
-            Models.Shunt.Shunt shunt = new Models.Shunt.Shunt();
 
             bool? dialogResult = shuntDIMSView.ShowDialog();
 
@@ -79,7 +78,7 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
                string xmlOutPut = shuntDIMSView.ShuntopacOutputList[0];
                // A dialog result of true means the view added one output before closing, so index
                // 0 is present.
-               shunt = XmlSerializeUtils.DeserializeObject<Models.Shunt.Shunt>(xmlOutPut, null);
+               Models.Shunt.Shunt shunt = XmlSerializeUtils.DeserializeObject<Models.Shunt.Shunt>(xmlOutPut, null);
 
                if (shunt.CalcStatus == Models.Shunt.Shunt.CalcStatusValue.Success ||
                    shunt.CalcStatus == Models.Shunt.Shunt.CalcStatusValue.Warning)
@@ -99,7 +98,7 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
                }
             }
          }
-         catch (Exception ex)
+         catch (Exception)
          {
             MessageBox.Show("Shunt data not valid.", "Shunt insert operation", MessageBoxButton.OK, MessageBoxImage.Hand);
          }
@@ -121,14 +120,13 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
          // reach the caller.
          shuntDIMSView.ShowDialog();
 
-         Models.Shunt.Shunt shunt = new Models.Shunt.Shunt();
          try
          {
             if (shuntDIMSView.DialogResult == true)
             {
                /*** Deserialize and handle retrieved data ***/
 
-               shunt = XmlSerializeUtils.DeserializeObject<Models.Shunt.Shunt>(shuntDIMSView.ShuntopacOutputList[0], null);
+               Models.Shunt.Shunt shunt = XmlSerializeUtils.DeserializeObject<Models.Shunt.Shunt>(shuntDIMSView.ShuntopacOutputList[0], null);
 
                if (shunt.CalcStatus == Models.Shunt.Shunt.CalcStatusValue.Success ||
                    shunt.CalcStatus == Models.Shunt.Shunt.CalcStatusValue.Warning)
@@ -144,7 +142,7 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
                }
             }
          }
-         catch (Exception ex)
+         catch (Exception)
          {
             MessageBox.Show("Shunt data not valid.", "Shunt update operation", MessageBoxButton.OK, MessageBoxImage.Hand);
          }
@@ -184,7 +182,7 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
                return shuntList;
             }
          }
-         catch (Exception ex)
+         catch (Exception)
          {
             MessageBox.Show("Shunt data not valid.", "Shunt recalculate operation", MessageBoxButton.OK, MessageBoxImage.Hand);
          }

@@ -125,7 +125,7 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
                   }
             }
          }
-         catch (Exception ex)
+         catch (Exception)
          {
             Close();
          }
@@ -158,7 +158,7 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
             
             jsf.Invoke(jso, jsargs);
          }
-         catch (Exception ex)
+         catch (Exception)
          {
             // The underlying exception is replaced, and the handler's catch then closes the
             // window.
