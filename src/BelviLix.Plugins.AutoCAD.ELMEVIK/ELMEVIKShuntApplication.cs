@@ -24,8 +24,7 @@ namespace BelviLix.Plugins.AutoCAD.ELMEVIK
 
         /// <summary>
         /// These names are the command-line names used in the CommandMethod attributes below, and
-        /// the ribbon definitions repeat them as literals, so a rename must be made in both places
-        /// or the buttons will call a command that no longer exists.
+        /// the ribbon definitions call the commands by the same constants.
         /// </summary>
         private const string BelviLixPluginCmdInsertShunt = "ELMEVIK_INSERT";
         private const string BelviLixPluginCmdCopyShunt = "ELMEVIK_COPY";
@@ -141,7 +140,7 @@ namespace BelviLix.Plugins.AutoCAD.ELMEVIK
             List<RibbonCommandData > data = new List<RibbonCommandData>();
 
             data.Add(new RibbonCommandData(
-                "ELMEVIK_INSERT",
+                BelviLixPluginCmdInsertShunt,
                 "Insert shunt unit",
                 "Insert a new shunt unit to BelviLix project\r\nwith Shuntopac calculation program.",
                 "Command inserts a new shunt unit",
@@ -152,7 +151,7 @@ namespace BelviLix.Plugins.AutoCAD.ELMEVIK
             // The tooltip says a copy is not recalculated, so users are sent to ELMEVIK_RECALC
             // for that.
             data.Add(new RibbonCommandData(
-                "ELMEVIK_COPY",
+                BelviLixPluginCmdCopyShunt,
                 "Copy shunt unit",
                 "Copy selected shunt unit to BelviLix project.\r\nCalculation for the copied shunt unit can be\r\nexecuted with recalculate command.",
                 "Command copies a shunt unit",
@@ -163,7 +162,7 @@ namespace BelviLix.Plugins.AutoCAD.ELMEVIK
             // The tooltip asks users to balance the primary circuit in BelviLix first, because the
             // update uses the driving pressure at the shunt unit.
             data.Add(new RibbonCommandData(
-                "ELMEVIK_UPDATE",
+                BelviLixPluginCmdUpdateShunt,
                 "Update shunt unit",
                 "Update selected shunt unit to BelviLix project\r\nwith Shuntopac calculation program.\r\nBefore starting the update operation,\r\nthe primary circuit should be balanced\r\nin BelviLix in order to get the accurate\r\ndriving pressure at the shunt unit.",
                 "Command updates a shunt unit",
@@ -172,7 +171,7 @@ namespace BelviLix.Plugins.AutoCAD.ELMEVIK
                 background));
 
             data.Add(new RibbonCommandData(
-                "ELMEVIK_RECALC",
+                BelviLixPluginCmdRecalculateShunt,
                 "Recalculate shunt units",
                 "Recalculate selected shunt units to BelviLix\r\nproject with Shuntopac calculation program.\r\nConvenient way to update the shunt units\r\ncalculations once the primary circuit is completed.",
                 "Command recalculates shunt units",
@@ -181,7 +180,7 @@ namespace BelviLix.Plugins.AutoCAD.ELMEVIK
                 background));
 
             data.Add(new RibbonCommandData(
-                "ELMEVIK_VIEW",
+                BelviLixPluginCmdViewDataShunt,
                 "View technical data",
                 "View technical data from selected shunt unit\r\nin BelviLix project.",
                 "Command shows a shunt technical data",
