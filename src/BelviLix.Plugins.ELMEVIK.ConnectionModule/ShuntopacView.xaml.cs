@@ -176,7 +176,7 @@ namespace BelviLix.Plugins.ELMEVIK.ConnectionModule
          EOControl.WebView.JSInitCode =
             "document.addEventListener(\"DOMContentLoaded\", function(event) { document.querySelector(\"body\").classList.add(\"" + className_ + "\"); });"
             +
-            "document.addEventListener(" + "\"" + eventName_ + "\"" + ", function (e) { eoWebBrowser.extInvoke(" + "\"" + eventName_ + "\"" + ")}, false);";
+            "document.addEventListener(\"" + eventName_ + "\", function (e) { eoWebBrowser.extInvoke(\"" + eventName_ + "\")}, false);";
       }
    }
 }
