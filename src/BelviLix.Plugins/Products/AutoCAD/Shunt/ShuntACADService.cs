@@ -55,8 +55,8 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                 Vector3D normaldir = ACADUtils.TransformByUCS(new Vector3D(0, 0, 1));
 
                 string partID = magiComUtils.CreateShunt("hShuntStationType", shunt.UserCode, shunt.ProductID, shunt.ProductID, ShuntPartTypeDefine,
-                    shunt.PrimCircuit.SystemID.ToString(),                                            // Primary supply system id (checked)
-                    shunt.SecCircuit.SystemID.ToString(),                                             // Secondary supply system id (checked)
+                    shunt.PrimCircuit.SystemID.ToString(), // Primary supply system id
+                    shunt.SecCircuit.SystemID.ToString(), // Secondary supply system id
                     shunt.PrimCircuit.Flow_ls.ToString(),
                     shunt.PrimCircuit.DrivingPressure_Pa.ToString(),
                     shunt.BValve.KVMin.ToString(),
@@ -421,8 +421,8 @@ namespace BelviLix.Plugins.Products.AutoCAD.Shunt
                 Vector3D xaxisdir = magiComUtils.GetPartAttribute<Vector3D>(belviLixshunt.Handle, "/part/direction/wcs");
                 Vector3D normaldir = magiComUtils.GetPartAttribute<Vector3D>(belviLixshunt.Handle, "/part/normal/wcs");
                 string partID = magiComUtils.CreateShunt("hShuntStationType", updatedShunt.UserCode, updatedShunt.ProductID, updatedShunt.ProductID, ShuntPartTypeDefine,
-                    belviLixshunt.PrimCircuit.SystemID.ToString(),                                            // Primary supply system id (checked)
-                    belviLixshunt.SecCircuit.SystemID.ToString(),                                             // Secondary supply system id (checked)
+                    belviLixshunt.PrimCircuit.SystemID.ToString(), // Primary supply system id
+                    belviLixshunt.SecCircuit.SystemID.ToString(), // Secondary supply system id
                     updatedShunt.PrimCircuit.Flow_ls.ToString(),
                     updatedShunt.PrimCircuit.DrivingPressure_Pa.ToString(),
                     updatedShunt.BValve.KVMin.ToString(),
